@@ -180,24 +180,26 @@ namespace SCCMBulkListProcessor
 
                 //Connect to the WQL provider
                 SmsNamedValuesDictionary namedValues = new SmsNamedValuesDictionary();
-                WqlConnectionManager wqlConnect = new WqlConnectionManager(namedValues);
-                // This runs inside the try, so a failed connection goes to the catch below, which
-                // closes the form.
-                wqlConnect.Connect(txtServer);
-
-                //Send the query, placing the results into the new object
-                IResultObject queryCollects = wqlConnect.QueryProcessor.ExecuteQuery("Select Name, CollectionID from SMS_Collection");
-
-                //Populate the table and update the view as results are encountered
-                foreach (IResultObject queryCollection in queryCollects)
+                using (WqlConnectionManager wqlConnect = new WqlConnectionManager(namedValues))
                 {
-                    collectionRow = collectionTable.NewRow();
-                    collectionRow["Collection Name"] = queryCollection["Name"].StringValue;
-                    collectionRow["ID"] = queryCollection["CollectionID"].StringValue;
-                    collectionTable.Rows.Add(collectionRow);
-                    // Repaints after each row so the list grows visibly while results are still
-                    // being enumerated.
-                    grdCollections.Update();
+                    // This runs inside the try, so a failed connection goes to the catch below, which
+                    // closes the form.
+                    wqlConnect.Connect(txtServer);
+
+                    //Send the query, placing the results into the new object
+                    IResultObject queryCollects = wqlConnect.QueryProcessor.ExecuteQuery("Select Name, CollectionID from SMS_Collection");
+
+                    //Populate the table and update the view as results are encountered
+                    foreach (IResultObject queryCollection in queryCollects)
+                    {
+                        collectionRow = collectionTable.NewRow();
+                        collectionRow["Collection Name"] = queryCollection["Name"].StringValue;
+                        collectionRow["ID"] = queryCollection["CollectionID"].StringValue;
+                        collectionTable.Rows.Add(collectionRow);
+                        // Repaints after each row so the list grows visibly while results are still
+                        // being enumerated.
+                        grdCollections.Update();
+                    }
                 }
             }
             catch (Exception message)

@@ -54,9 +54,9 @@ namespace Microsoft.ConfigurationManagement.ManagementProvider
 namespace Microsoft.ConfigurationManagement.ManagementProvider.WqlQueryEngine
 {
     /// <summary>
-    /// Stand-in: connects to a site server of the site data folder
+    /// Stand-in: connects to a site server of the site data folder, until disposed
     /// </summary>
-    public class WqlConnectionManager
+    public class WqlConnectionManager : IDisposable
     {
         public WqlConnectionManager(SmsNamedValuesDictionary namedValues)
         {
@@ -73,6 +73,11 @@ namespace Microsoft.ConfigurationManagement.ManagementProvider.WqlQueryEngine
             }
             QueryProcessor = new WqlQueryProcessor(siteFolder);
             return true;
+        }
+
+        public void Dispose()
+        {
+            QueryProcessor = null;
         }
     }
 
