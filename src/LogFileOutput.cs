@@ -189,7 +189,7 @@ namespace SCCMBulkListProcessor
             // try. Setting Text can raise ValueChanged, which replaces logStartDateTime with the
             // picker's own short-date text and reloads. LoadLog may therefore run twice on
             // opening.
-            dtpStartDate.Text = logStartDateTime.ToString().Substring(0, 10).ToString();
+            dtpStartDate.Text = logStartDateTime.Substring(0, 10);
             LoadLog();
         }
 
@@ -239,7 +239,7 @@ namespace SCCMBulkListProcessor
                         // are left out as well.
                         if (logtxt.Length >= 10)
                         {
-                            innerText = logtxt.Substring(0, 10).ToString();
+                            innerText = logtxt.Substring(0, 10);
                             // The first 10 characters of a line must equal logStartDateTime
                             // character for character. The picker's short-date text and the log's
                             // date prefix therefore need the same form.
