@@ -161,16 +161,16 @@ namespace SCCMBulkListProcessor
                 System.Data.DataTable collectionTable = new System.Data.DataTable();
 
                 //Add the collection name column
-                DataColumn collectionName = new DataColumn();
+                DataColumn collectionColumn = new DataColumn();
                 // Column order matters. finaliseSelection reads the ID from column index 1, so the
                 // name column has to stay first.
-                collectionName.ColumnName = "Collection Name";
-                collectionTable.Columns.Add(collectionName);
+                collectionColumn.ColumnName = "Collection Name";
+                collectionTable.Columns.Add(collectionColumn);
 
                 //Add the collection ID column
-                collectionName = new DataColumn();
-                collectionName.ColumnName = "ID";
-                collectionTable.Columns.Add(collectionName);
+                collectionColumn = new DataColumn();
+                collectionColumn.ColumnName = "ID";
+                collectionTable.Columns.Add(collectionColumn);
 
                 //Bind the newly created datatable to the grid
                 grdCollections.DataSource = collectionTable;
@@ -202,9 +202,9 @@ namespace SCCMBulkListProcessor
                     }
                 }
             }
-            catch (Exception message)
+            catch (Exception exception)
             {
-                 MessageBox.Show(message.Message, "Error Encountered", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                 MessageBox.Show(exception.Message, "Error Encountered", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 // Closing here leaves the main form's collection ID box unchanged.
                 this.Close();
             }

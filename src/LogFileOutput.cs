@@ -220,7 +220,7 @@ namespace SCCMBulkListProcessor
                 
                 //Local program vars
                 String logtxt;
-                String innerText;
+                String lineDate;
 
                 if (chkShowAll.Checked == true)
                 {
@@ -239,11 +239,11 @@ namespace SCCMBulkListProcessor
                         // are left out as well.
                         if (logtxt.Length >= 10)
                         {
-                            innerText = logtxt.Substring(0, 10);
+                            lineDate = logtxt.Substring(0, 10);
                             // The first 10 characters of a line must equal logStartDateTime
                             // character for character. The picker's short-date text and the log's
                             // date prefix therefore need the same form.
-                            if (innerText == logStartDateTime)
+                            if (lineDate == logStartDateTime)
                             {
                                 // ReadLine strips line endings, and a multiline TextBox breaks
                                 // lines only on "\r\n".
@@ -261,11 +261,11 @@ namespace SCCMBulkListProcessor
                 }
                 
             }
-            catch (Exception message)
+            catch (Exception exception)
             {
                 // Errors opening or reading the file are reported here. The viewer stays open with
                 // the output cleared or only partly filled.
-                MessageBox.Show(message.Message, "Error Encountered", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(exception.Message, "Error Encountered", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
