@@ -139,7 +139,7 @@ namespace SCCMBulkListProcessor
         #region Other UI elements
 
         /// <summary>
-        /// Close the form, leaving the ID textbox blank
+        /// Close the form, leaving the ID textbox as it was
         /// </summary>
         private void btnCancel_Click(object sender, EventArgs e)
         {
